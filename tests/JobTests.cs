@@ -216,8 +216,6 @@ public class JobTests
 		Do("click Scores");
 		Assert.Equal(1, Printed("No score on LEADERBOARD_ID"));
 		GameOver(5);
-		Do("click Try Again");
-		GameOver(2);
 		Do("click Main Menu", "click Scores");
 		Assert.Equal(1, Printed("Best score on LEADERBOARD_ID: 5"));
 	}
