@@ -29,6 +29,7 @@ public class menuController : MonoBehaviour {
 	private float difficultyShow;
 
 	//admob=============
+	private BannerView bannerView;
 	private InterstitialAd interstitial;
 	private AdRequest request2;
 
@@ -55,7 +56,7 @@ public class menuController : MonoBehaviour {
 		InvokeRepeating ("IncDiff", 10f, 10f);
 
 		// Create a smart banner at the bottom of the screen.
-		BannerView bannerView = new BannerView("ca-app-pub-0000000000000000/BANNER_AD_UNIT_ID", AdSize.SmartBanner, AdPosition.Bottom);
+		bannerView = new BannerView("ca-app-pub-0000000000000000/BANNER_AD_UNIT_ID", AdSize.SmartBanner, AdPosition.Bottom);
 		
 		// Create an empty ad request.
 		AdRequest request = new AdRequest.Builder().Build();
@@ -68,6 +69,13 @@ public class menuController : MonoBehaviour {
 		request2 = new AdRequest.Builder().Build();
 		interstitial.LoadAd(request2);
 		
+	}
+
+	// A reload destroys this object and Start makes new ads, so the old ones are released here.
+	void OnDestroy()
+	{
+		bannerView.Destroy();
+		interstitial.Destroy();
 	}
 
 	public static void incBirdsCrushed()

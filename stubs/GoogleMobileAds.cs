@@ -1,4 +1,4 @@
-// Stand-in for Google Mobile Ads: no ad network is reached; an ad that shows prints one line.
+// Stand-in for Google Mobile Ads: no ad network is reached; an ad that shows or is released prints one line.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -25,6 +25,7 @@ namespace GoogleMobileAds.Api
 		}
 
 		public void LoadAd(AdRequest request) => Console.WriteLine("Banner ad shows at the " + position);
+		public void Destroy() => Console.WriteLine("Banner ad removed");
 	}
 
 	public class InterstitialAd
@@ -37,6 +38,12 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request) => loaded = true;
 		public bool IsLoaded() => loaded;
+
+		public void Destroy()
+		{
+			loaded = false;
+			Console.WriteLine("Interstitial ad released");
+		}
 
 		public void Show()
 		{

@@ -379,6 +379,7 @@ namespace UnityEngine
 			GUI.click = null;
 			if (Application.loading != null)
 			{
+				Broadcast("OnDestroy");
 				Load(Application.loading);
 				Application.loading = null;
 			}

@@ -58,6 +58,8 @@ public class JobTests
 		Do("click Play", "key Escape", "click Main Menu", "wait 0.1");
 		Assert.Equal(1, Printed("signed in"));
 		Assert.Equal(2, Printed("Banner ad shows"));
+		Assert.Equal(1, Printed("Banner ad removed"));
+		Assert.Equal(1, Printed("Interstitial ad released"));
 	}
 
 	[Fact]
