@@ -38,12 +38,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request) => loaded = true;
 		public bool IsLoaded() => loaded;
-
-		public void Destroy()
-		{
-			loaded = false;
-			Console.WriteLine("Interstitial ad released");
-		}
+		public void Destroy() => Console.WriteLine("Interstitial ad released");
 
 		public void Show()
 		{
