@@ -31,7 +31,7 @@ public class menuController : MonoBehaviour {
 	//admob=============
 	private BannerView bannerView;
 	private InterstitialAd interstitial;
-	private AdRequest request2;
+	private AdRequest interstitialRequest;
 
 	public static int adCounter;
 
@@ -66,8 +66,8 @@ public class menuController : MonoBehaviour {
 		
 		interstitial = new InterstitialAd("ca-app-pub-0000000000000000/INTERSTITIAL_AD_UNIT_ID");
 		// Create an empty ad request.
-		request2 = new AdRequest.Builder().Build();
-		interstitial.LoadAd(request2);
+		interstitialRequest = new AdRequest.Builder().Build();
+		interstitial.LoadAd(interstitialRequest);
 		
 	}
 
@@ -92,8 +92,8 @@ public class menuController : MonoBehaviour {
 	/// <summary>
 	/// Unity passes true when the app regains focus, so the game is paused on return.
 	/// </summary>
-	void OnApplicationFocus( bool pauseStatus ) {
-		if ( pauseStatus && STATE.Equals("GAME") )
+	void OnApplicationFocus( bool hasFocus ) {
+		if ( hasFocus && STATE.Equals("GAME") )
 			STATE = "GAME_PAUSED";
 	}
 

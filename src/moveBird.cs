@@ -7,7 +7,7 @@ public class moveBird : MonoBehaviour {
 	public Vector3 gravity;
 	public Vector3 flapVelocity;
 	public float forwardSpeed;
-	private float range2;
+	private float flapInterval;
 
 	public float maxSpeed = 5f;
 
@@ -31,15 +31,15 @@ public class moveBird : MonoBehaviour {
 
 		// Sets both the flap interval in seconds and the lift. For example, 0.8 gives a flap every
 		// 0.8 s with an upward velocity of 4.
-		range2 = Random.Range (0.5f, 1f);
+		flapInterval = Random.Range (0.5f, 1f);
 
 		// The upper bound follows the difficulty at spawn. At 0.5, the speed falls in 0.5 to 1.5.
 		forwardSpeed = Random.Range (0.5f, menuController.difficulty+1);
 
 		gravity.y = -9.8f;
-		flapVelocity.y = 5f * range2;
+		flapVelocity.y = 5f * flapInterval;
 
-		InvokeRepeating ("Jump", 0.0f, range2);
+		InvokeRepeating ("Jump", 0.0f, flapInterval);
 	}
 
 	void Jump()
