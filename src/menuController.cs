@@ -106,7 +106,7 @@ public class menuController : MonoBehaviour {
 			Time.timeScale = 1;
 
 		// Escape is also the Android back key.
-		if (Input.GetKeyDown (KeyCode.Escape) || Input.GetKeyDown (KeyCode.Menu))//Issue#1 keyboard controller for pausing and quiting
+		if (Input.GetKeyDown (KeyCode.Escape) || Input.GetKeyDown (KeyCode.Menu))// keyboard controller for pausing and quitting
 		{
 			if(STATE.Equals("GAME"))
 				STATE = "GAME_PAUSED";
