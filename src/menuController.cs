@@ -200,7 +200,7 @@ public class menuController : MonoBehaviour {
 		ry = Screen.height / virtual_height;
 		// Lays out the GUI on a 480x800 grid. For example, a 1080x1920 screen gives rx 2.25 and ry
 		// 2.4.
-		GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity, new Vector3 (rx, ry, 1));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (rx, ry, 1));
 		if(STATE.Equals("MAIN_MENU"))
 		{
 			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), darkScreen);

@@ -92,11 +92,8 @@ public class moveBird : MonoBehaviour {
 		{
 			AudioSource.PlayClipAtPoint(clip, transform.position);
 
-			var position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-			Quaternion rotation = transform.rotation;
-			
 			// The scene must contain an object named BloodSplat to clone.
-			blood = (GameObject)Instantiate(GameObject.Find("BloodSplat"), position, rotation);
+			blood = (GameObject)Instantiate(GameObject.Find("BloodSplat"), transform.position, transform.rotation);
 			Destroy(blood, .45f);
 			menuController.SCORE += 1;
 			menuController.incBirdsCrushed();
